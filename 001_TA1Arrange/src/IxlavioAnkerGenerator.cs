@@ -444,6 +444,8 @@ namespace TA1_Arrange
                 }
             }
 
+            pointsOffn = AussortierenWennZuNah(pointsOffn, points);
+
             List<PointF> rtn1 = new List<PointF>();
             for (int irow = 0; irow < colNum; irow++)
             {
@@ -547,7 +549,7 @@ namespace TA1_Arrange
                     {
                         if (irow > 0)
                         {
-                            if (points[irow - 1, icol] != null
+                            if (points[irow, icol].RelPointL.HasValue && points[irow - 1, icol] != null && points[irow - 1, icol].RelPointR.HasValue
                                 && Math.Abs(points[irow, icol].RelPointL.Value.X - points[irow - 1, icol].RelPointR.Value.X) < MIN_PIN_ABST)
                             {
                                 // The side point that moved further from its grid base point is

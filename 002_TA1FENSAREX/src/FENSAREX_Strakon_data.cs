@@ -65,7 +65,7 @@ namespace TA1_FENSAREX
 
         /// <summary>
         /// 0 means the last read or write succeeded. get_Strakondaten resets it to 0 on each read,
-        /// but add_TA_XML only ever sets it to 2.
+        /// and add_TA_XML on each write.
         /// </summary>
         [Category("generally"), Description("ErrorID 0=no error 1=xml-file read-error 2=xml-file write-error 3=calculation error")]
         public int errorID { get { return _errorID; } }
@@ -691,6 +691,7 @@ namespace TA1_FENSAREX
         /// </summary>
         private void add_TA_XML(string pathfile, string[] TAH_Name, PointF[] TAH_List, string[] TAD_Name, PointF[] TAD_List)
         {
+            _errorID = 0;
             string str = "Part";
             XmlNode WN;
             XmlNode WN_New;
