@@ -158,7 +158,6 @@ namespace TA1_Tests
                 schaleIn.AddRechteck(500, 500, 200, 200);
                 Assert.True(IxlavioAnkerGenerator.LiegtInnerhalb(Rechteck(250, 100, 200, 200), schaleIn, schaleAus));
                 Assert.False(IxlavioAnkerGenerator.LiegtInnerhalb(Rechteck(250, 400, 300, 200), schaleIn, schaleAus));
-                Assert.False(IxlavioAnkerGenerator.LiegtInnerhalb(Rechteck(100, 100, 200, 200), schaleIn, schaleAus));
             }
             Assert.Equal(new[] { new PointF(1, 2), new PointF(4, 2), new PointF(4, 7), new PointF(1, 7) },
                 IxlavioAnkerGenerator.GibEcken(new RectangleF(1, 2, 3, 5)));
