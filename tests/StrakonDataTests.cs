@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using TA1_FENSAREX;
@@ -12,7 +13,8 @@ namespace TA1_Tests
         private const string Aussen =
             "<ExteriorLayer Thickness='8'><Contours><Contour Thickness='8'>" +
             "<Points><Point X='-12.5' Y='0'/><Point X='87.5' Y='0'/><Point X='87.5' Y='100'/><Point X='-12.5' Y='100'/></Points>" +
-            "<Openings><Opening><Points><Point X='40' Y='40'/><Point X='60' Y='40'/><Point X='60' Y='70'/><Point X='40' Y='70'/></Points></Opening></Openings>" +
+            "<Openings><Opening><Points><Point X='40' Y='40'/><Point X='60' Y='40'/><Point X='60' Y='70'/><Point X='40' Y='70'/></Points></Opening>" +
+            "<Opening><Points><Point X='70' Y='80'/><Point X='80' Y='80'/><Point X='80' Y='90'/></Points></Opening></Openings>" +
             "</Contour></Contours></ExteriorLayer>";
 
         private const string Innen =
@@ -66,10 +68,10 @@ namespace TA1_Tests
             Assert.Equal(0, data.Add_Y);
             Assert.Equal(new int[,] { { 0, 0 }, { 1000, 0 }, { 1000, 1000 }, { 0, 1000 } }, data.InteriorPoly);
             Assert.Equal(new int[,] { { 0, 0 }, { 1000, 0 }, { 1000, 1000 }, { 0, 1000 } }, data.ExteriorPoly);
-            // The five-point outline is read as its bounding box.
+            // The five-point and the three-point outlines are read as their bounding boxes.
             Assert.Equal(new int[,] { { 225, 200, 200, 400, 0 } }, data.InteriorOpenings);
             Assert.Equal(new int[,] { { 125, 0, 200, 100, 55 } }, data.InteriorStrengthenings);
-            Assert.Equal(new int[,] { { 525, 400, 200, 300, 1 } }, data.ExteriorOpenings);
+            Assert.Equal(new int[,] { { 525, 400, 200, 300, 1 }, { 825, 800, 100, 100, 1 } }, data.ExteriorOpenings);
 
             data.InteriorActContour = 1;
             data.get_data_from_XML();
@@ -109,7 +111,11 @@ namespace TA1_Tests
             data.Points_TAH = new[] { new PointF(40, 20), new PointF(52.5f, 80) };
             data.NameTAD = new[] { "TA-D 1" };
             data.Points_TAD = new[] { new PointF(50, 50) };
-            data.set_data_to_XML();
+            // The file takes a decimal point on a machine whose culture writes a comma.
+            CultureInfo kultur = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { data.set_data_to_XML(); }
+            finally { CultureInfo.CurrentCulture = kultur; }
             Assert.Equal(0, data.errorID);
 
             XmlDocument doc = new XmlDocument();

@@ -794,10 +794,10 @@ namespace TA1_FENSAREX
                         XmlAttribute attrib2 = X_DOC.CreateAttribute("X");
                         // Removes the shift again in file units. For example, with Add_X = 125 mm,
                         // a point at 40.00 is written as 27.50.
-                        attrib2.Value = ((TAH_List[i].X) - ((float)_Add_X / 10)).ToString("F2");
+                        attrib2.Value = ((TAH_List[i].X) - ((float)_Add_X / 10)).ToString("F2", CultureInfo.InvariantCulture);
                         WN.Attributes.Append(attrib2);
                         XmlAttribute attrib3 = X_DOC.CreateAttribute("Y");
-                        attrib3.Value = ((TAH_List[i].Y) - ((float)_Add_Y / 10)).ToString("F2");
+                        attrib3.Value = ((TAH_List[i].Y) - ((float)_Add_Y / 10)).ToString("F2", CultureInfo.InvariantCulture);
                         WN.Attributes.Append(attrib3);
                         XmlAttribute attrib4 = X_DOC.CreateAttribute("Z");
                         // Z and Angle are always written as 0. Only the position in the plane
@@ -834,10 +834,10 @@ namespace TA1_FENSAREX
 
                         WN = X_DOC.SelectSingleNode("//TransferData/CalculationResults/Anchors").ChildNodes[i]["PlacementPoint"];
                         XmlAttribute attrib2 = X_DOC.CreateAttribute("X");
-                        attrib2.Value = ((TAD_List[i].X) - ((float)_Add_X / 10)).ToString("F2");
+                        attrib2.Value = ((TAD_List[i].X) - ((float)_Add_X / 10)).ToString("F2", CultureInfo.InvariantCulture);
                         if (WN != null) { WN.Attributes.Append(attrib2); }
                         XmlAttribute attrib3 = X_DOC.CreateAttribute("Y");
-                        attrib3.Value = ((TAD_List[i].Y) - ((float)_Add_Y / 10)).ToString("F2");
+                        attrib3.Value = ((TAD_List[i].Y) - ((float)_Add_Y / 10)).ToString("F2", CultureInfo.InvariantCulture);
                         if (WN != null) { WN.Attributes.Append(attrib3); }
                         XmlAttribute attrib4 = X_DOC.CreateAttribute("Z");
                         attrib4.Value = "0";
@@ -892,8 +892,9 @@ namespace TA1_FENSAREX
         }
 
         /// <summary>
-        /// Returns X, Y, length and height in millimetres for a rectangle, and null for any other
-        /// outline. For example, corners (10,20) and (110,220) in cm give 100, 200, 1000, 2000.
+        /// Returns X, Y, length and height in millimetres. Any other outline is first replaced by
+        /// its bounding box; null only when that box has no length or height. For example,
+        /// corners (10,20) and (110,220) in cm give 100, 200, 1000, 2000.
         /// </summary>
         private int[] dataOS(List<PointF> tPoints)
         {
@@ -904,6 +905,7 @@ namespace TA1_FENSAREX
             int tY = 50000;
             int bY = -50000;
             int[] retData = new int[4];
+            if (!isRectangle(tPoints)) tPoints = getRect(tPoints);
             if (isRectangle(tPoints))
             {
                 for (int i = 0; i < 4; i++)
