@@ -328,6 +328,7 @@ namespace TA1_Arrange
                recs = regPoly.GetRegionScans(matr);
             }
             float nextArea = getRecArea(recs);
+            overReg.Dispose(); regPoly.Dispose(); gpPoly.Dispose();
             return nextArea < 1.0f;
         }
 
@@ -444,6 +445,7 @@ namespace TA1_Arrange
                 }
             }
 
+            reg.Dispose();
             pointsOffn = AussortierenWennZuNah(pointsOffn, points);
 
             List<PointF> rtn1 = new List<PointF>();
@@ -855,6 +857,7 @@ namespace TA1_Arrange
                 RectangleF[] recs = tmpReg.GetRegionScans(matr);
                 SchInFlaeche = getRecArea(recs);
                 SchInCenter = getRecCenterGrav(recs);
+                tmpReg.Dispose();
 
                 /// Äußere Schale
                 tmpReg = new Region(schaleAus.gpSch);
@@ -862,12 +865,14 @@ namespace TA1_Arrange
                 recs = tmpReg.GetRegionScans(matr);
                 SchAusFlaeche = getRecArea(recs);
                 SchAusCenter = getRecCenterGrav(recs);
+                tmpReg.Dispose();
 
                 /// Region beider Schalen
                 tmpReg = GibUeberlagRegion(schaleIn, schaleAus);
                 recs = tmpReg.GetRegionScans(matr);
                 SchNettoFlaeche = getRecArea(recs);
                 SchNettoFlaecheCenter = getRecCenterGrav(recs);
+                tmpReg.Dispose();
 
             }
         }
@@ -933,6 +938,7 @@ namespace TA1_Arrange
             regn.Exclude(gspo);
             regn.Exclude(asp);
             regn.Exclude(aspo);
+            penr.Dispose(); penro.Dispose(); gsp.Dispose(); gspo.Dispose(); asp.Dispose(); aspo.Dispose();
 
             return regn;
         }
