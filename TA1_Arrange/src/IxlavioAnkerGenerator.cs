@@ -7,7 +7,7 @@ using System.Drawing.Drawing2D;
 
 namespace TA1_Arrange
 {
-    #region class Schafle
+    #region class Schale
     /// <summary>
     /// Repräsentiert eine schwimmende Box die geöffnet und geschlossen (überlappt) werden kann.
     /// </summary>
@@ -365,13 +365,13 @@ namespace TA1_Arrange
         private static PointF[] getAnkerPosition(Schale schaleIn, Schale schaleAus, PointF[,] grundRaster)
         {
             // GetLength(0) is the X count and GetLength(1) the Y count, matching genBasPoints.
-            int colNum = grundRaster.GetLength(0);
-            int rowNum = grundRaster.GetLength(1);
+            int rowNum = grundRaster.GetLength(0);
+            int colNum = grundRaster.GetLength(1);
 
-            PointF?[,] points = new PointF?[colNum, rowNum];
-            for (int irow = 0; irow < colNum; irow++)
+            PointF?[,] points = new PointF?[rowNum, colNum];
+            for (int irow = 0; irow < rowNum; irow++)
             {
-                for (int icol = 0; icol < rowNum; icol++)
+                for (int icol = 0; icol < colNum; icol++)
                 {
                     points[irow, icol] = new PointF?(new PointF(grundRaster[irow, icol].X, grundRaster[irow, icol].Y));
                 }
@@ -382,11 +382,11 @@ namespace TA1_Arrange
             
             Region reg = gibRegion(schaleIn, schaleAus);
 
-            PointFKreuz[,] pointsOffn = new PointFKreuz[colNum, rowNum];
+            PointFKreuz[,] pointsOffn = new PointFKreuz[rowNum, colNum];
 
-            for (int irow = 0; irow < colNum; irow++)
+            for (int irow = 0; irow < rowNum; irow++)
             {
-                for (int icol = 0; icol < rowNum; icol++)
+                for (int icol = 0; icol < colNum; icol++)
                 {
                     PointF iPoint = points[irow, icol].Value;
                     if (!reg.IsVisible(iPoint))
@@ -404,31 +404,31 @@ namespace TA1_Arrange
                         else
                             iLeftX = iPoint.X;
 
-                        float iRightY;
+                        float iBottomY;
                         if (icol > 0)
-                            iRightY = iPoint.Y + gibErforderlichenAbstand(iPoint.Y, points[irow, icol - 1].Value.Y, erfRand_y);
+                            iBottomY = iPoint.Y + gibErforderlichenAbstand(iPoint.Y, points[irow, icol - 1].Value.Y, erfRand_y);
                         else
-                            iRightY = iPoint.Y;
+                            iBottomY = iPoint.Y;
 
                         float iRightX;
-                        if (irow < colNum - 1)
+                        if (irow < rowNum - 1)
                             iRightX = iPoint.X + gibErforderlichenAbstand(iPoint.X, points[irow + 1, icol].Value.X, erfRand_x);
                         else
                             iRightX = iPoint.X;
 
-                        float iLeftY;
-                        if (icol < rowNum - 1)
-                            iLeftY = iPoint.Y + gibErforderlichenAbstand(iPoint.Y, points[irow, icol + 1].Value.Y, erfRand_y);
+                        float iTopY;
+                        if (icol < colNum - 1)
+                            iTopY = iPoint.Y + gibErforderlichenAbstand(iPoint.Y, points[irow, icol + 1].Value.Y, erfRand_y);
                         else
-                            iLeftY = iPoint.Y;
+                            iTopY = iPoint.Y;
 
                         // The search box runs from the limit toward one neighbour to the limit
                         // toward the other, widened by 1 on each side. The (int) truncation in
                         // GibAchsialPoints can then still reach the limit.
                         RectangleF iBer = new RectangleF(iLeftX - 1.0f,
-                                                            iRightY - 1.0f,
+                                                            iBottomY - 1.0f,
                                                             iRightX - iLeftX + 2.0f,
-                                                            iLeftY - iRightY + 2.0f);
+                                                            iTopY - iBottomY + 2.0f);
 
 
                         // A point outside the allowed region is replaced by up to four substitutes
@@ -449,9 +449,9 @@ namespace TA1_Arrange
             pointsOffn = AussortierenWennZuNah(pointsOffn, points);
 
             List<PointF> rtn1 = new List<PointF>();
-            for (int irow = 0; irow < colNum; irow++)
+            for (int irow = 0; irow < rowNum; irow++)
             {
-                for (int icol = 0; icol < rowNum; icol++)
+                for (int icol = 0; icol < colNum; icol++)
                 {
                     // A cell is null when GibAchsialPoints found no substitute in any direction;
                     // such cells are skipped.
@@ -622,12 +622,12 @@ namespace TA1_Arrange
             // Each reach is the distance from p to a side of the search box plus one step. That
             // lets the last step land on the box edge despite the (int) truncation. The T search
             // goes toward larger Y and the B search toward smaller Y.
-            int ri = (int)(ber.Right - p.X) + step;
-            int lef = (int)(ber.Bottom - p.Y) + step;
-            int rig = (int)(p.X - ber.Left) + step;
-            int bot = (int)(p.Y - ber.Top) + step;
+            int reachR = (int)(ber.Right - p.X) + step;
+            int reachT = (int)(ber.Bottom - p.Y) + step;
+            int reachL = (int)(p.X - ber.Left) + step;
+            int reachB = (int)(p.Y - ber.Top) + step;
 
-            int maxVal = Math.Max(Math.Max(ri, lef), Math.Max(rig, bot));
+            int maxVal = Math.Max(Math.Max(reachR, reachT), Math.Max(reachL, reachB));
 
             // All four directions advance together one SCHRITT at a time. Each direction keeps the
             // first visible point it meets and stops testing once it has one, so every substitute
@@ -635,7 +635,7 @@ namespace TA1_Arrange
             for (int iX = step; iX <= maxVal; iX += step)
             {
                 PointF ip;
-                if (ret.PointR == null && iX <= ri)
+                if (ret.PointR == null && iX <= reachR)
                 {
                     ip = new PointF(p.X + iX, p.Y);
                     if (r.IsVisible(ip))
@@ -643,7 +643,7 @@ namespace TA1_Arrange
                         ret.PointR = new PointF?(ip);
                     }
                 }
-                if (ret.PointL == null && iX <= rig)
+                if (ret.PointL == null && iX <= reachL)
                 {
                     ip = new PointF(p.X - iX, p.Y);
                     if (r.IsVisible(ip))
@@ -651,7 +651,7 @@ namespace TA1_Arrange
                         ret.PointL = new PointF?(ip);
                     }
                 }
-                if (ret.PointT == null && iX <= lef)
+                if (ret.PointT == null && iX <= reachT)
                 {
                     ip = new PointF(p.X, p.Y + iX);
                     if (r.IsVisible(ip))
@@ -659,7 +659,7 @@ namespace TA1_Arrange
                         ret.PointT = new PointF?(ip);
                     }
                 }
-                if (ret.PointB == null && iX <= bot)
+                if (ret.PointB == null && iX <= reachB)
                 {
                     ip = new PointF(p.X, p.Y - iX);
                     if (r.IsVisible(ip))
@@ -734,12 +734,12 @@ namespace TA1_Arrange
 
             // Search reaches are built like in GibAchsialPoints, plus one step beyond the box
             // edge.
-            int ri = (int)(ber.Right - pp.Value.X) + step;
-            int lef = (int)(ber.Bottom - pp.Value.Y) + step;
-            int rig = (int)(pp.Value.X - ber.Left) + step;
-            int bot = (int)(pp.Value.Y - ber.Top) + step;
+            int reachR = (int)(ber.Right - pp.Value.X) + step;
+            int reachT = (int)(ber.Bottom - pp.Value.Y) + step;
+            int reachL = (int)(pp.Value.X - ber.Left) + step;
+            int reachB = (int)(pp.Value.Y - ber.Top) + step;
 
-            int maxVal = Math.Max(Math.Max(ri, lef), Math.Max(rig, bot));
+            int maxVal = Math.Max(Math.Max(reachR, reachT), Math.Max(reachL, reachB));
 
             for (int iX = step; iX <= maxVal; iX += step)
             {
@@ -748,7 +748,7 @@ namespace TA1_Arrange
                 // returned.
                 for (int iY = 0; iY <= iX; iY += step)
                 {
-                    if (iX <= ri)
+                    if (iX <= reachR)
                     {
                         ip = new PointF(pp.Value.X + iX, pp.Value.Y + iY);
                         if (r.IsVisible(ip))
@@ -763,7 +763,7 @@ namespace TA1_Arrange
                             return true;
                         }
                     }
-                    if (iX <= rig)
+                    if (iX <= reachL)
                     {
                         ip = new PointF(pp.Value.X - iX, pp.Value.Y + iY);
                         if (r.IsVisible(ip))
@@ -778,7 +778,7 @@ namespace TA1_Arrange
                             return true;
                         }
                     }
-                    if (iX <= lef)
+                    if (iX <= reachT)
                     {
                         ip = new PointF(pp.Value.X + iY, pp.Value.Y + iX);
                         if (r.IsVisible(ip))
@@ -793,7 +793,7 @@ namespace TA1_Arrange
                             return true;
                         }
                     }
-                    if (iX <= bot)
+                    if (iX <= reachB)
                     {
                         ip = new PointF(pp.Value.X + iY, pp.Value.Y - iX);
                         if (r.IsVisible(ip))
