@@ -212,7 +212,7 @@ namespace TA1_Arrange
                 int newVal = (int)Math.Round(value);
                 if (newVal != maxOeffnAbstand)
                 {
-                    maxOeffnAbstand = (int)Math.Round(value);
+                    maxOeffnAbstand = newVal;
                 }
             }
         }
@@ -373,7 +373,7 @@ namespace TA1_Arrange
             {
                 for (int icol = 0; icol < colNum; icol++)
                 {
-                    points[irow, icol] = new PointF?(new PointF(grundRaster[irow, icol].X, grundRaster[irow, icol].Y));
+                    points[irow, icol] = grundRaster[irow, icol];
                 }
             }
 
@@ -440,7 +440,7 @@ namespace TA1_Arrange
                     {
                         // A point already inside the region is kept as the centre only, with no
                         // side points.
-                        pointsOffn[irow, icol] = new PointFKreuz(new PointF?(iPoint));
+                        pointsOffn[irow, icol] = new PointFKreuz(iPoint);
                     }
                 }
             }
@@ -640,7 +640,7 @@ namespace TA1_Arrange
                     ip = new PointF(p.X + iX, p.Y);
                     if (r.IsVisible(ip))
                     {
-                        ret.PointR = new PointF?(ip);
+                        ret.PointR = ip;
                     }
                 }
                 if (ret.PointL == null && iX <= reachL)
@@ -648,7 +648,7 @@ namespace TA1_Arrange
                     ip = new PointF(p.X - iX, p.Y);
                     if (r.IsVisible(ip))
                     {
-                        ret.PointL = new PointF?(ip);
+                        ret.PointL = ip;
                     }
                 }
                 if (ret.PointT == null && iX <= reachT)
@@ -656,7 +656,7 @@ namespace TA1_Arrange
                     ip = new PointF(p.X, p.Y + iX);
                     if (r.IsVisible(ip))
                     {
-                        ret.PointT = new PointF?(ip);
+                        ret.PointT = ip;
                     }
                 }
                 if (ret.PointB == null && iX <= reachB)
@@ -664,7 +664,7 @@ namespace TA1_Arrange
                     ip = new PointF(p.X, p.Y - iX);
                     if (r.IsVisible(ip))
                     {
-                        ret.PointB = new PointF?(ip);
+                        ret.PointB = ip;
                     }
                 }
             }
@@ -753,13 +753,13 @@ namespace TA1_Arrange
                         ip = new PointF(pp.Value.X + iX, pp.Value.Y + iY);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                         ip = new PointF(pp.Value.X + iX, pp.Value.Y - iY);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                     }
@@ -768,13 +768,13 @@ namespace TA1_Arrange
                         ip = new PointF(pp.Value.X - iX, pp.Value.Y + iY);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                         ip = new PointF(pp.Value.X - iX, pp.Value.Y - iY);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                     }
@@ -783,13 +783,13 @@ namespace TA1_Arrange
                         ip = new PointF(pp.Value.X + iY, pp.Value.Y + iX);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                         ip = new PointF(pp.Value.X - iY, pp.Value.Y + iX);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                     }
@@ -798,13 +798,13 @@ namespace TA1_Arrange
                         ip = new PointF(pp.Value.X + iY, pp.Value.Y - iX);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                         ip = new PointF(pp.Value.X - iY, pp.Value.Y - iX);
                         if (r.IsVisible(ip))
                         {
-                            pp = new PointF?(ip);
+                            pp = ip;
                             return true;
                         }
                     }

@@ -188,10 +188,10 @@ namespace TA1_FENSAREX
             double dyMin = +50000.0;
             for (int i = 0; i < Pts.Count; i++)
             {
-                dxMax = Math.Max(dxMax, (double)Pts[i].X);
-                dyMax = Math.Max(dyMax, (double)Pts[i].Y);
-                dxMin = Math.Min(dxMin, (double)Pts[i].X);
-                dyMin = Math.Min(dyMin, (double)Pts[i].Y);
+                dxMax = Math.Max(dxMax, Pts[i].X);
+                dyMax = Math.Max(dyMax, Pts[i].Y);
+                dxMin = Math.Min(dxMin, Pts[i].X);
+                dyMin = Math.Min(dyMin, Pts[i].Y);
             }
 
             tmpPt = new PointF();
@@ -242,7 +242,7 @@ namespace TA1_FENSAREX
         {
             double dblValue;
 
-            if (!double.TryParse(System.Convert.ToString(STRvalue), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dblValue))
+            if (!double.TryParse(STRvalue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out dblValue))
             {
                 dblValue = 0;
             }
@@ -692,7 +692,6 @@ namespace TA1_FENSAREX
         private void add_TA_XML(string pathfile, string[] TAH_Name, PointF[] TAH_List, string[] TAD_Name, PointF[] TAD_List)
         {
             _errorID = 0;
-            string str = "Part";
             XmlNode WN;
             XmlNode WN_New;
             XmlDocument X_DOC = new XmlDocument();
@@ -773,8 +772,7 @@ namespace TA1_FENSAREX
                         WN = X_DOC.SelectSingleNode("//TransferData/CalculationResults/Needles");
                         if (WN != null)
                         {
-                            str = "Part";
-                            WN_New = X_DOC.CreateElement(str);
+                            WN_New = X_DOC.CreateElement("Part");
                             WN.AppendChild(WN_New);
                         }
                         WN = X_DOC.SelectSingleNode("//TransferData/CalculationResults/Needles").ChildNodes[i];
@@ -818,8 +816,7 @@ namespace TA1_FENSAREX
                         WN = X_DOC.SelectSingleNode("//TransferData/CalculationResults/Anchors");
                         if (WN != null)
                         {
-                            str = "Part";
-                            WN_New = X_DOC.CreateElement(str);
+                            WN_New = X_DOC.CreateElement("Part");
                             WN.AppendChild(WN_New);
                         }
                         WN = X_DOC.SelectSingleNode("//TransferData/CalculationResults/Anchors").ChildNodes[i];
