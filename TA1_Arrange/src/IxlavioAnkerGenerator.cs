@@ -327,9 +327,9 @@ namespace TA1_Arrange
             {
                recs = regPoly.GetRegionScans(matr);
             }
-            float nextArea = getRecArea(recs);
+            float restArea = getRecArea(recs);
             overReg.Dispose(); regPoly.Dispose(); gpPoly.Dispose();
-            return nextArea < 1.0f;
+            return restArea < 1.0f;
         }
 
         /// <summary>
@@ -341,11 +341,11 @@ namespace TA1_Arrange
         {
             // Corners in the order top-left, top-right, bottom-right, bottom-left, which gives a
             // closed outline for AddPolygon.
-            PointF pL = new PointF(rec.Left, rec.Top);
-            PointF pR = new PointF(rec.Right, rec.Top);
-            PointF pB = new PointF(rec.Right, rec.Bottom);
-            PointF pT = new PointF(rec.Left, rec.Bottom);
-            PointF[] ret = { pL, pR, pB, pT };
+            PointF pLO = new PointF(rec.Left, rec.Top);
+            PointF pRO = new PointF(rec.Right, rec.Top);
+            PointF pRU = new PointF(rec.Right, rec.Bottom);
+            PointF pLU = new PointF(rec.Left, rec.Bottom);
+            PointF[] ret = { pLO, pRO, pRU, pLU };
             return ret;
         }
 
